@@ -1,0 +1,6 @@
+using UnityEngine.UI;
+
+public class LevelsPreviewManager : SingeltonBase<LevelsPreviewManager>
+{
+	public Image BlackImage;
+}

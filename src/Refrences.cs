@@ -1,0 +1,8 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Refrences : SingeltonBase<Refrences>
+{
+	public Image WrongWayImage;
+	public GameObject Player;
+}
