@@ -157,8 +157,9 @@ public class PlayerEffectsController : MonoBehaviour
 			Destroy(ragdollObject);
 		}
 
-		// Runs while the black image is already opaque, so the rider swap happens out of sight.
-		LevelsPreviewManager.Instance.BlackImage.CrossFadeAlpha(1f, 0.4f, true);
+		// The rider swap happened under the opaque black image; it now fades out, so the race and
+		// the blink show again.
+		LevelsPreviewManager.Instance.BlackImage.CrossFadeAlpha(0f, 0.4f, true);
 
 		this.GetComponent<PlayerController>().enabled= true;
 		this.GetComponent<Animator>().SetBool("Run",true);
