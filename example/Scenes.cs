@@ -42,8 +42,9 @@ public static class Scenes
 		buy.buyPanel = Make("BuyPanel", selection.transform);
 		buy.upgradePanel = Make("UpgradePanel", selection.transform);
 		buy.totalCoinsText = Add<Text>("TotalCoins", selection.transform);
-		Add<MenuManager>("MenuManager").menus = new[] { selection, Make("LevelSelection") };
-		GameObject.Find("LevelSelection").SetActive(false);
+		GameObject levelSelection = Make("LevelSelection");
+		levelSelection.SetActive(false);
+		Add<MenuManager>("MenuManager").menus = new[] { selection, levelSelection };
 		Add<ReferenceScript>("Referrer", null, "Referrer").effect = (GameObject)Resources.Load("Effects/UnlockEffect");
 		Add<Camera>("ParticleCamera");
 
