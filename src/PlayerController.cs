@@ -66,6 +66,11 @@ public class PlayerController : MonoBehaviour
 	
 	void Update ()
 	{
+		if(Input.GetKeyDown("space"))
+		{
+			jumpPlayer();
+		}
+		
 		CheckWrongWay();
 		if(!LevelComplete)
 		{
@@ -163,6 +168,7 @@ public class PlayerController : MonoBehaviour
 				}
 				
 				effectsController.stopWindEffect();
+				EventHandlerHUD.Instance.motionBlur.enabled = false;
 				isCounted = false;
 			}
 			#endregion
@@ -189,6 +195,7 @@ public class PlayerController : MonoBehaviour
 				}
 				
 				effectsController.stopWindEffect();
+				EventHandlerHUD.Instance.motionBlur.enabled = false;
 				playerAnimation.RunAnimation();
 				
 				if(translateSpeed>= EventHandlerHUD.Instance.originalSpeed-0.2f && translateSpeed <= EventHandlerHUD.Instance.originalSpeed+0.2f && isCounted == true){ isCounted = false;}
@@ -214,11 +221,6 @@ public class PlayerController : MonoBehaviour
 		if(navigate)
 		{
 			NavigatePlayer();
-		}
-		
-		if(Input.GetKeyDown("space"))
-		{
-			jumpPlayer();
 		}
 		
 		if(!LevelComplete)

@@ -45,18 +45,10 @@ public class RendrerPerformanceOptimization : MonoBehaviour
             anim.enabled = true;
         }
     }
+    // The renderer stays enabled: Unity draws nothing off screen anyway, and a disabled renderer
+    // would get no OnBecameVisible to bring it back.
     void OnBecameInvisible()
     {
-        if (meshRendrer)
-        {
-            meshRendrer.enabled = false;
-
-        }
-        else if (skinMeshRendrer)
-        {
-            skinMeshRendrer.enabled = false;
-        }
-
         if (anim)
         {
             anim.enabled = false;

@@ -393,15 +393,15 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void RacerOffScreenStopsRenderingAndAnimating()
+	public void RacerOffScreenStopsAnimatingUntilSeenAgain()
 	{
 		Scenes.BuildRace();
 		Run(0.1f);
 		GameObject racer = GameObject.Find("Racer1");
-		racer.SendMessage("OnBecameInvisible");
-		Assert.False(racer.GetComponent<Renderer>().enabled || racer.GetComponent<Animator>().enabled);
-		racer.SendMessage("OnBecameVisible");
-		Assert.True(racer.GetComponent<Renderer>().enabled && racer.GetComponent<Animator>().enabled);
+		racer.GetComponent<Renderer>().SetInView(false);
+		Assert.False(racer.GetComponent<Animator>().enabled);
+		racer.GetComponent<Renderer>().SetInView(true);
+		Assert.True(racer.GetComponent<Animator>().enabled);
 	}
 
 	[Fact]

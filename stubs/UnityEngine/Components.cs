@@ -171,6 +171,13 @@ namespace UnityEngine
 		public Material material;
 		public Rendering.ShadowCastingMode shadowCastingMode = Rendering.ShadowCastingMode.On;
 		public bool receiveShadows = true;
+
+		// Stands in for the cameras' culling: an enabled renderer that enters or leaves their view
+		// sends OnBecameVisible or OnBecameInvisible to its object; a disabled one is not culled.
+		public void SetInView(bool visible)
+		{
+			if (enabled) gameObject.SendMessage(visible ? "OnBecameVisible" : "OnBecameInvisible");
+		}
 	}
 
 	public class MeshRenderer : Renderer
