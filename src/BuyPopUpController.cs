@@ -47,7 +47,7 @@ public class BuyPopUpController : MonoBehaviour
 				UserPrefs.totalCoins -= Constants.PLAYER_PRICES[UserPrefs.playerID];
 				UserPrefs.playerUnlockArray[UserPrefs.playerID] = true;
 				UserPrefs.Save();
-				SingeltonBase<GAManager>.Instance.LogDesignEvent("PlayerSelection:Unlock" + (UserPrefs.playerID + 1));
+				GAManager.Instance.LogDesignEvent("PlayerSelection:Unlock" + (UserPrefs.playerID + 1));
 				PlayerBuyController component = GameObject.FindGameObjectWithTag("PlayerSelectionMenu").GetComponent<PlayerBuyController>();
 				component.setBuyPanel();
 				component.setTotalCoins();
@@ -56,7 +56,7 @@ public class BuyPopUpController : MonoBehaviour
 				// When the popup was opened from Play, the next menu opens after the purchase.
 				if (isSourcePlayBtn)
 				{
-					SingeltonBase<MenuManager>.Instance.SwitchNextMenu();
+					MenuManager.Instance.SwitchNextMenu();
 				}
 			}
 			else
@@ -99,9 +99,9 @@ public class BuyPopUpController : MonoBehaviour
 
 	public void onStoreBtnClick()
 	{
-		SingeltonBase<GAManager>.Instance.LogDesignEvent("MainMenu:Store");
+		GAManager.Instance.LogDesignEvent("MainMenu:Store");
 		Resources.UnloadUnusedAssets();
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
+		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
 		// The popup removes itself once it switches to the store.
 		Object.Destroy(base.gameObject);
 	}

@@ -28,8 +28,8 @@ public class Loading : MonoBehaviour
             // Two calls in a row: the first snaps every child Image and Text to alpha 0, the
             // second fades them back to 1. Keep this order, or the elements start visible and
             // never fade in.
-            SingeltonBase<FadeInOut>.Instance.CrossFade(Text, Images, 0, 0);
-            SingeltonBase<FadeInOut>.Instance.CrossFade(Text, Images, 1, 0.01f);
+            FadeInOut.Instance.CrossFade(Text, Images, 0, 0);
+            FadeInOut.Instance.CrossFade(Text, Images, 1, 0.01f);
         }
         if (UserPrefs.isIgnoreAds)
         {
@@ -42,9 +42,9 @@ public class Loading : MonoBehaviour
 
         // Hidden on every load; onBeginBtnClick runs only after something shows it again.
         beginBtn.SetActive(false);
-        SingeltonBase<SoundManager>.Instance.stopRunSound();
-        SingeltonBase<SoundManager>.Instance.stopWalkSound();
-        SingeltonBase<SoundManager>.Instance.stopFastRunSound();
+        SoundManager.Instance.stopRunSound();
+        SoundManager.Instance.stopWalkSound();
+        SoundManager.Instance.stopFastRunSound();
 	}
 	
 	// Update is called once per frame
@@ -56,6 +56,6 @@ public class Loading : MonoBehaviour
     public void onBeginBtnClick()
     {
         // Switches straight into gameplay with no sound state.
-        SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.NONE, GameManager.GameState.GAMEPLAY);
+        GameManager.Instance.ChangeState(GameManager.SoundState.NONE, GameManager.GameState.GAMEPLAY);
     }
 }

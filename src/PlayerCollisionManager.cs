@@ -94,25 +94,25 @@ public class PlayerCollisionManager : MonoBehaviour
 			// Above originalSpeed the speed drops straight to originalSpeed and the bar shows
 			// half. Otherwise it loses 1, stays within 2..fastBtnSpeed, and the bar shows
 			// speed/fastBtnSpeed, for example 6/12 = 0.5.
-			if (playercontroller.translateSpeed > SingeltonBase<EventHandlerHUD>.Instance.originalSpeed)
+			if (playercontroller.translateSpeed > EventHandlerHUD.Instance.originalSpeed)
 			{
-				playercontroller.translateSpeed = SingeltonBase<EventHandlerHUD>.Instance.originalSpeed;
-				SingeltonBase<EventHandlerHUD>.Instance.speedBar.fillAmount = 0.5f;
+				playercontroller.translateSpeed = EventHandlerHUD.Instance.originalSpeed;
+				EventHandlerHUD.Instance.speedBar.fillAmount = 0.5f;
 			}
 			else
 			{
 				playercontroller.translateSpeed -= 1f;
-				playercontroller.translateSpeed = Mathf.Clamp(playercontroller.translateSpeed, 2f, SingeltonBase<EventHandlerHUD>.Instance.fastBtnSpeed);
-				SingeltonBase<EventHandlerHUD>.Instance.speedBar.fillAmount = Mathf.Clamp(playercontroller.translateSpeed / SingeltonBase<EventHandlerHUD>.Instance.fastBtnSpeed, 0f, 1f);
+				playercontroller.translateSpeed = Mathf.Clamp(playercontroller.translateSpeed, 2f, EventHandlerHUD.Instance.fastBtnSpeed);
+				EventHandlerHUD.Instance.speedBar.fillAmount = Mathf.Clamp(playercontroller.translateSpeed / EventHandlerHUD.Instance.fastBtnSpeed, 0f, 1f);
 			}
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.HITSOUND);
+			GameManager.Instance.ChangeState(GameManager.SoundState.HITSOUND);
 			// Once untagged, the object fails the JumpObstacle check, so later contacts with it
 			// are not counted again.
 			collide.gameObject.tag = "Untagged";
 			// The running bar coroutine is stopped before a new one starts, so only one
 			// SpeedBarFactorController drives the bar.
-			SingeltonBase<EventHandlerHUD>.Instance.stopCoroutine();
-			StartCoroutine(SingeltonBase<EventHandlerHUD>.Instance.SpeedBarFactorController(1f));
+			EventHandlerHUD.Instance.stopCoroutine();
+			StartCoroutine(EventHandlerHUD.Instance.SpeedBarFactorController(1f));
 		}
 		else if (!collide.gameObject.CompareTag("AINPC"))
 		{
@@ -130,29 +130,29 @@ public class PlayerCollisionManager : MonoBehaviour
 			else if (collide.gameObject.CompareTag("WaterPatch") && !collided)
 			{
 				HurdleFallCount += 1f;
-				if (playercontroller.translateSpeed > SingeltonBase<EventHandlerHUD>.Instance.originalSpeed)
+				if (playercontroller.translateSpeed > EventHandlerHUD.Instance.originalSpeed)
 				{
 					// At high speed water takes 2 off, at low speed 1, and both stay at least 2.
 					// For example 10 becomes 8 and 3 becomes 2.
 					playercontroller.translateSpeed -= 2f;
-					playercontroller.translateSpeed = Mathf.Clamp(playercontroller.translateSpeed, 2f, SingeltonBase<EventHandlerHUD>.Instance.fastBtnSpeed);
-					SingeltonBase<EventHandlerHUD>.Instance.speedBar.fillAmount = playercontroller.translateSpeed / SingeltonBase<EventHandlerHUD>.Instance.fastBtnSpeed;
-					SingeltonBase<EventHandlerHUD>.Instance.speedBar.fillAmount = Mathf.Clamp(SingeltonBase<EventHandlerHUD>.Instance.speedBar.fillAmount, 0f, 1f);
+					playercontroller.translateSpeed = Mathf.Clamp(playercontroller.translateSpeed, 2f, EventHandlerHUD.Instance.fastBtnSpeed);
+					EventHandlerHUD.Instance.speedBar.fillAmount = playercontroller.translateSpeed / EventHandlerHUD.Instance.fastBtnSpeed;
+					EventHandlerHUD.Instance.speedBar.fillAmount = Mathf.Clamp(EventHandlerHUD.Instance.speedBar.fillAmount, 0f, 1f);
 				}
 				else
 				{
 					playercontroller.translateSpeed -= 1f;
-					playercontroller.translateSpeed = Mathf.Clamp(playercontroller.translateSpeed, 2f, SingeltonBase<EventHandlerHUD>.Instance.fastBtnSpeed);
-					SingeltonBase<EventHandlerHUD>.Instance.speedBar.fillAmount = playercontroller.translateSpeed / SingeltonBase<EventHandlerHUD>.Instance.fastBtnSpeed;
-					SingeltonBase<EventHandlerHUD>.Instance.speedBar.fillAmount = Mathf.Clamp(SingeltonBase<EventHandlerHUD>.Instance.speedBar.fillAmount, 0f, 1f);
+					playercontroller.translateSpeed = Mathf.Clamp(playercontroller.translateSpeed, 2f, EventHandlerHUD.Instance.fastBtnSpeed);
+					EventHandlerHUD.Instance.speedBar.fillAmount = playercontroller.translateSpeed / EventHandlerHUD.Instance.fastBtnSpeed;
+					EventHandlerHUD.Instance.speedBar.fillAmount = Mathf.Clamp(EventHandlerHUD.Instance.speedBar.fillAmount, 0f, 1f);
 				}
 				// After the clamps above this line never changes the value.
-				playercontroller.translateSpeed = Mathf.Clamp(playercontroller.translateSpeed, 0f, SingeltonBase<EventHandlerHUD>.Instance.fastBtnSpeed);
+				playercontroller.translateSpeed = Mathf.Clamp(playercontroller.translateSpeed, 0f, EventHandlerHUD.Instance.fastBtnSpeed);
 				collided = true;
 				Invoke("setCollided", 1f);
-				SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.WATERSPLASHSOUND);
-				SingeltonBase<EventHandlerHUD>.Instance.stopCoroutine();
-				StartCoroutine(SingeltonBase<EventHandlerHUD>.Instance.SpeedBarFactorController(2f));
+				GameManager.Instance.ChangeState(GameManager.SoundState.WATERSPLASHSOUND);
+				EventHandlerHUD.Instance.stopCoroutine();
+				StartCoroutine(EventHandlerHUD.Instance.SpeedBarFactorController(2f));
 				playercontroller.effectsController.playWaterEffect();
 				playercontroller.effectsController.stopRunEffect();
 			}
@@ -188,11 +188,11 @@ public class PlayerCollisionManager : MonoBehaviour
 			playercontroller.effectsController.isOnWater = false;
 			if (playercontroller.playerAnimation.GetCurrentAnimationState("Run") || playercontroller.playerAnimation.GetCurrentAnimationState("FastRun"))
 			{
-				SingeltonBase<SoundManager>.Instance.playRunSound();
+				SoundManager.Instance.playRunSound();
 			}
 			else
 			{
-				SingeltonBase<SoundManager>.Instance.playWalkSound();
+				SoundManager.Instance.playWalkSound();
 			}
 			playercontroller.effectsController.stopWaterEffect();
 			playercontroller.effectsController.playRunEffect();
@@ -208,22 +208,22 @@ public class PlayerCollisionManager : MonoBehaviour
 		if (collide.gameObject.CompareTag("TreeHurdles"))
 		{
 			HurdleFallCount += 1f;
-			if (playercontroller.translateSpeed > SingeltonBase<EventHandlerHUD>.Instance.originalSpeed)
+			if (playercontroller.translateSpeed > EventHandlerHUD.Instance.originalSpeed)
 			{
-				playercontroller.translateSpeed = SingeltonBase<EventHandlerHUD>.Instance.originalSpeed;
-				SingeltonBase<EventHandlerHUD>.Instance.speedBar.fillAmount = 0.5f;
+				playercontroller.translateSpeed = EventHandlerHUD.Instance.originalSpeed;
+				EventHandlerHUD.Instance.speedBar.fillAmount = 0.5f;
 			}
 			else
 			{
 				playercontroller.translateSpeed -= 2f;
-				playercontroller.translateSpeed = Mathf.Clamp(playercontroller.translateSpeed, 0f, SingeltonBase<EventHandlerHUD>.Instance.fastBtnSpeed);
-				SingeltonBase<EventHandlerHUD>.Instance.speedBar.fillAmount = playercontroller.translateSpeed / SingeltonBase<EventHandlerHUD>.Instance.fastBtnSpeed;
-				SingeltonBase<EventHandlerHUD>.Instance.speedBar.fillAmount = Mathf.Clamp(SingeltonBase<EventHandlerHUD>.Instance.speedBar.fillAmount, 0f, 1f);
+				playercontroller.translateSpeed = Mathf.Clamp(playercontroller.translateSpeed, 0f, EventHandlerHUD.Instance.fastBtnSpeed);
+				EventHandlerHUD.Instance.speedBar.fillAmount = playercontroller.translateSpeed / EventHandlerHUD.Instance.fastBtnSpeed;
+				EventHandlerHUD.Instance.speedBar.fillAmount = Mathf.Clamp(EventHandlerHUD.Instance.speedBar.fillAmount, 0f, 1f);
 			}
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.HITSOUND);
+			GameManager.Instance.ChangeState(GameManager.SoundState.HITSOUND);
 			collide.gameObject.tag = "Untagged";
-			SingeltonBase<EventHandlerHUD>.Instance.stopCoroutine();
-			StartCoroutine(SingeltonBase<EventHandlerHUD>.Instance.SpeedBarFactorController(2f));
+			EventHandlerHUD.Instance.stopCoroutine();
+			StartCoroutine(EventHandlerHUD.Instance.SpeedBarFactorController(2f));
 		}
 	}
 

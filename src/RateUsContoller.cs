@@ -35,7 +35,7 @@ public class RateUsContoller : MonoBehaviour {
         Variables.neverRateUs = true;
     }
     void RateUs (){
-        SingeltonBase<GAManager>.Instance.LogDesignEvent("RateUS:Rate");
+        GAManager.Instance.LogDesignEvent("RateUS:Rate");
         if(UserPrefs.isAmazonBuild){
             Application.OpenURL("amzn://apps/android?p=com.brilaro.horse.racingleague");
         }else{
