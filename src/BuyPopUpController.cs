@@ -61,7 +61,7 @@ public class BuyPopUpController : MonoBehaviour
 			}
 			else
 			{
-				Object.Instantiate(Resources.Load("uGUIMenus/LevelOutOfCoins"));
+				Instantiate(Resources.Load("uGUIMenus/LevelOutOfCoins"));
 			}
 		}
 		else
@@ -72,7 +72,7 @@ public class BuyPopUpController : MonoBehaviour
 
 	private void destroyBuyMenu()
 	{
-		Object.Destroy(GameObject.FindWithTag("BuyPopup"));
+		Destroy(GameObject.FindWithTag("BuyPopup"));
 	}
 
 	public void purchasePackage()
@@ -103,6 +103,6 @@ public class BuyPopUpController : MonoBehaviour
 		Resources.UnloadUnusedAssets();
 		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
 		// The popup removes itself once it switches to the store.
-		Object.Destroy(base.gameObject);
+		Destroy(gameObject);
 	}
 }

@@ -58,7 +58,7 @@ public class PlayerCollisionManager : MonoBehaviour
 			EffectOnHurdleHit(collide);
 			// Only a convex MeshCollider can go with a non-kinematic Rigidbody, so convex is set
 			// before the body below is released to physics.
-			if ((bool)collide.gameObject.GetComponent<MeshCollider>())
+			if (collide.gameObject.GetComponent<MeshCollider>())
 			{
 				MeshCollider component = collide.gameObject.GetComponent<MeshCollider>();
 				if (!component.convex)
@@ -66,7 +66,7 @@ public class PlayerCollisionManager : MonoBehaviour
 					component.convex = true;
 				}
 			}
-			if ((bool)collide.gameObject.GetComponent<Rigidbody>())
+			if (collide.gameObject.GetComponent<Rigidbody>())
 			{
 				collide.gameObject.GetComponent<Rigidbody>().isKinematic = false;
 				collide.gameObject.GetComponent<Rigidbody>().AddForce(transform.forward * 5f);
@@ -119,7 +119,7 @@ public class PlayerCollisionManager : MonoBehaviour
 			if (collide.gameObject.CompareTag("Chain") || collide.gameObject.CompareTag("Swing"))
 			{
 				collide.gameObject.GetComponent<Collider>().enabled = false;
-				if ((bool)GetComponent<Collider>())
+				if (GetComponent<Collider>())
 				{
 					// FindWithTag returns only one swing and one chain, so these calls cover that
 					// pair and no other objects with the same tags.
