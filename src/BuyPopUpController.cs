@@ -48,10 +48,10 @@ public class BuyPopUpController : MonoBehaviour
 				UserPrefs.playerUnlockArray[UserPrefs.playerID] = true;
 				UserPrefs.Save();
 				GAManager.Instance.LogDesignEvent("PlayerSelection:Unlock" + (UserPrefs.playerID + 1));
-				PlayerBuyController component = GameObject.FindGameObjectWithTag("PlayerSelectionMenu").GetComponent<PlayerBuyController>();
-				component.setBuyPanel();
-				component.setTotalCoins();
-				component.setUpgradePanel();
+				PlayerBuyController playerBuyController = GameObject.FindGameObjectWithTag("PlayerSelectionMenu").GetComponent<PlayerBuyController>();
+				playerBuyController.setBuyPanel();
+				playerBuyController.setTotalCoins();
+				playerBuyController.setUpgradePanel();
 				destroyBuyMenu();
 				// When the popup was opened from Play, the next menu opens after the purchase.
 				if (isSourcePlayBtn)

@@ -26,23 +26,23 @@ public class PlayerCollisionManager : MonoBehaviour
 	private void Start()
 	{
 		playercontroller = GetComponent<PlayerController>();
-		GameObject[] array = GameObject.FindGameObjectsWithTag("JumpObstacle");
-		Collider component = transform.Find("WaterPatchCollider").GetComponent<Collider>();
-		for (int i = 0; i < array.Length; i++)
+		GameObject[] obstacles = GameObject.FindGameObjectsWithTag("JumpObstacle");
+		Collider waterPatchCollider = transform.Find("WaterPatchCollider").GetComponent<Collider>();
+		for (int i = 0; i < obstacles.Length; i++)
 		{
-			Physics.IgnoreCollision(component, array[i].GetComponent<Collider>());
+			Physics.IgnoreCollision(waterPatchCollider, obstacles[i].GetComponent<Collider>());
 		}
 		// SurfaceCollider ignores both hurdles and water patches, while WaterPatchCollider ignores
 		// only hurdles, so water contact reaches this script only through WaterPatchCollider.
-		Collider component2 = transform.Find("SurfaceCollider").GetComponent<Collider>();
-		for (int j = 0; j < array.Length; j++)
+		Collider surfaceCollider = transform.Find("SurfaceCollider").GetComponent<Collider>();
+		for (int j = 0; j < obstacles.Length; j++)
 		{
-			Physics.IgnoreCollision(component2, array[j].GetComponent<Collider>());
+			Physics.IgnoreCollision(surfaceCollider, obstacles[j].GetComponent<Collider>());
 		}
-		array = GameObject.FindGameObjectsWithTag("WaterPatch");
-		for (int k = 0; k < array.Length; k++)
+		obstacles = GameObject.FindGameObjectsWithTag("WaterPatch");
+		for (int k = 0; k < obstacles.Length; k++)
 		{
-			Physics.IgnoreCollision(component2, array[k].GetComponent<Collider>());
+			Physics.IgnoreCollision(surfaceCollider, obstacles[k].GetComponent<Collider>());
 		}
 	}
 
@@ -60,10 +60,10 @@ public class PlayerCollisionManager : MonoBehaviour
 			// before the body below is released to physics.
 			if (collide.gameObject.GetComponent<MeshCollider>())
 			{
-				MeshCollider component = collide.gameObject.GetComponent<MeshCollider>();
-				if (!component.convex)
+				MeshCollider meshCollider = collide.gameObject.GetComponent<MeshCollider>();
+				if (!meshCollider.convex)
 				{
-					component.convex = true;
+					meshCollider.convex = true;
 				}
 			}
 			if (collide.gameObject.GetComponent<Rigidbody>())

@@ -194,11 +194,11 @@ public class PlayerEffectsController : MonoBehaviour
 		}
 	}
 
-	void IgnoreCollision(Collider[] array , bool value)
+	void IgnoreCollision(Collider[] colliders , bool value)
 	{
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < colliders.Length; i++)
 		{
-			array[i].isTrigger =value;
+			colliders[i].isTrigger =value;
 		}
 	}
 
@@ -206,14 +206,14 @@ public class PlayerEffectsController : MonoBehaviour
 	/// The passed array is ignored and a new one is always built; an obstacle without a collider
 	/// leaves a null entry.
 	/// </summary>
-	Collider[] GetColliders(GameObject[] array , Collider[] array2)
+	Collider[] GetColliders(GameObject[] obstacles , Collider[] colliders)
 	{
-		array2 = new Collider[array.Length];
-		for (int i = 0; i < array.Length; i++)
+		colliders = new Collider[obstacles.Length];
+		for (int i = 0; i < obstacles.Length; i++)
 		{
-			array2[i] = array[i].GetComponent<Collider>();
+			colliders[i] = obstacles[i].GetComponent<Collider>();
 		}
-		return array2;
+		return colliders;
 	}
 	#endregion
 	/// <summary>
@@ -261,8 +261,8 @@ public class PlayerEffectsController : MonoBehaviour
 	/// </summary>
 	public void EnableMovingObjects(bool value)
 	{
-		GameObject[] sledObj = GameObject.FindGameObjectsWithTag("AINPC");
-		foreach (var item in sledObj) 
+		GameObject[] racers = GameObject.FindGameObjectsWithTag("AINPC");
+		foreach (var item in racers) 
 		{
 			item.GetComponent<AINPC>().enabled = value;
 			item.GetComponent<Animator>().enabled = value;
