@@ -74,7 +74,7 @@ public class PlayerController : MonoBehaviour
 		CheckWrongWay();
 		if(!LevelComplete)
 		{
-			#region FAST BUTTON RUNNING
+			#region SPEED BOOST
 			// Boost wins over the fast button and accelerates 1.8 times faster, at 0.8 × 1.8 =
 			// 1.44 units per second.
 			if(EventHandlerHUD.Instance.isSpeedBoostActive)
@@ -108,7 +108,7 @@ public class PlayerController : MonoBehaviour
 				}
 			}
 			#endregion
-			#region  NORMAL RUN
+			#region FAST BUTTON RUNNING
 			else if(EventHandlerHUD.Instance.isFastBtnPressed && EventHandlerHUD.Instance.staminaBar.fillAmount > 0)
 			{
 				if(!playerAnimation.GetCurrentAnimationState("Jump") && !LevelComplete && !isTutorialRunning)
